@@ -465,9 +465,9 @@ namespace ESECPlugIn
 			Strings.SetModule("Wizards");
 
 			if(WizardType=="CustomDate")
-				wizData = new WizardData(Reporter.CustomReports.WizardType.GenerateReport);
+				wizData = new WizardData(Reporter.CustomReports.WizardType.CustomDateSpecify);
 			else
-				wizData = new WizardData(Reporter.CustomReports.WizardType.GenerateReport2);
+				wizData = new WizardData(Reporter.CustomReports.WizardType.runReport);
 
 			wizData.UseFilter = filterSpecial;
 			wizData.ReportId = m_strItemId;
@@ -534,8 +534,9 @@ namespace ESECPlugIn
 				if((p_strConditions.Length == 3)  && (p_strConditions[2] != null))
 				{
 					// "[%wherecondition2]" is filled only when the array has exactly three
-					// entries. This is the working-hours parameter built in GetInstantParamList.
-					sReturn =  sReturn.Replace ("[%wherecondition2]"," WHERE " + p_strConditions[2]);
+					// entries. This is the working-hours parameter built in GetInstantParamList;
+					// when it is empty the placeholder is blanked, as for the first condition.
+					sReturn =  sReturn.Replace ("[%wherecondition2]", p_strConditions[2].Length > 0 ? " WHERE " + p_strConditions[2] : "");
 				}
 
 				return sReturn;
@@ -573,7 +574,7 @@ namespace ESECPlugIn
 				Strings.SetModule("IDS_"+wizData.ReportId);
 				wizData.ReportName = curTool.GetProperty("name");
 				wizData.ReportDescription = curTool.GetProperty("description");
-				string sIconPath = m_plugin.ImagesFolder + "\\" + curTool.GetProperty("imageIndex");
+				string sIconPath = System.IO.Path.Combine(m_plugin.ImagesFolder, curTool.GetProperty("imageIndex"));
 				wizData.ReportIcon = new Bitmap(sIconPath);
 				wizData.ReportIconIndex = curTool.GetProperty("imageIndex");
 				wizData.DataFileName = m_sDataFile;
@@ -628,14 +629,14 @@ namespace ESECPlugIn
 				crmiFramework_config.SetXMLFileName(m_sConfigFile);
 				curTool = crmiFramework_config.MainTool.FindTool(filterFramework.GetParentID());
 
-				wizData = new WizardData(Reporter.CustomReports.WizardType.EditCustomReport, m_strItemId);
+				wizData = new WizardData(Reporter.CustomReports.WizardType.EditReport, m_strItemId);
 				wizData.FilterFramework = filterFramework;
 				wizData.FilterQuery = filterQuery;
 				wizData.ReportId = curTool.GetProperty("id");
 				Strings.SetModule("IDS_"+wizData.ReportId);
 				wizData.ReportName = curTool.GetProperty("name");
 				wizData.ReportDescription = curTool.GetProperty("description");
-				wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + curTool.GetProperty("imageIndex"));
+				wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, curTool.GetProperty("imageIndex")));
 				wizData.DataFileName = m_sDataFile;
 				wizData.ReportParentId = curTool.GetProperty("parentId");
 				wizData.ReportFile = curTool.GetProperty("reportFile");
@@ -897,7 +898,7 @@ namespace ESECPlugIn
 			{
 				switch(wizData.Type)
 				{
-					case Reporter.CustomReports.WizardType.NewReport2:
+					case Reporter.CustomReports.WizardType.NewScheduleGeneralReport:
 
 						crmiFramework_filter = new Framework();
 						crmiFramework_filter.SetXMLFileName(m_sDataFile);
@@ -913,7 +914,7 @@ namespace ESECPlugIn
 						curTool = crmiFramework_config.MainTool.FindTool(m_strItemId);
 
 						//Create a wizard object of type NewReport to pass to the scheduled report window
-						wizData = new WizardData(Reporter.CustomReports.WizardType.NewReport2);
+						wizData = new WizardData(Reporter.CustomReports.WizardType.NewScheduleGeneralReport);
 						wizData.FilterFramework = filterFramework;
 						wizData.ScheduleFileName = Config.ScheduledReportsFile;
 						wizData.DataFileName = m_sDataFile;
@@ -924,7 +925,7 @@ namespace ESECPlugIn
 						wizData.ReportName = Strings.GetString("IDS_reportTitle");
 						wizData.ReportDescription = Strings.GetString("IDS_description");
 						string sImagePath = curTool.GetProperty("imageIndex");
-						wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + sImagePath);
+						wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, sImagePath));
 						wizData.ReportIconIndex = sImagePath;
 						wizData.ApplicationId = m_sMainPluginId;
 						wizData.ApplicationName = m_plugin.ProductName;
@@ -939,7 +940,7 @@ namespace ESECPlugIn
 						wizData.ReportTitle = f.GetProperty("reportTitle", true);
 						break;
 
-					case Reporter.CustomReports.WizardType.ScheduleReport:
+					case Reporter.CustomReports.WizardType.NewScheduleCustomReport:
 						crmiFramework_filter = new Framework();
 						crmiFramework_filter.SetXMLFileName(m_sDataFile);
 						filterFramework = crmiFramework_filter.LNSSData;
@@ -954,12 +955,12 @@ namespace ESECPlugIn
 						curTool = crmiFramework_config.MainTool.FindTool(filterFramework.GetParentID());
 
 						//Create a wizard object of type ScheduleReport to pass to the scheduled report window
-						wizData = new WizardData(Reporter.CustomReports.WizardType.ScheduleReport);
+						wizData = new WizardData(Reporter.CustomReports.WizardType.NewScheduleCustomReport);
 						wizData.ScheduleFileName = Config.ScheduledReportsFile;
 						wizData.DataFileName = m_sDataFile;
 						wizData.ReportId = m_strItemId;
 						string sNrIconPath = curTool.GetProperty("imageIndex");
-						wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + sNrIconPath);
+						wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, sNrIconPath));
 						wizData.ReportIconIndex = sNrIconPath;
 						wizData.ApplicationId = m_sMainPluginId;
 						wizData.ApplicationName = m_plugin.ProductName;
@@ -984,13 +985,13 @@ namespace ESECPlugIn
 						wizData.ReportTitle = ff.GetProperty("reportTitle", true);
 						break;
 
-					case Reporter.CustomReports.WizardType.EditScheduledReport2:
+					case Reporter.CustomReports.WizardType.EditScheduleReport:
 						//Create a wizard object of type EditScheduledReport2 to pass to the scheduled report window
 						crmiFramework_query = new Framework();
 						crmiFramework_query.SetXMLFileName(m_plugin.FilterQueriesFile);
 						filterQuery = crmiFramework_query.LNSSFilterQuery;
 
-						wizData = new WizardData(Reporter.CustomReports.WizardType.EditScheduledReport2);
+						wizData = new WizardData(Reporter.CustomReports.WizardType.EditScheduleReport);
 						wizData.ScheduleFileName = Config.ScheduledReportsFile;
 						wizData.FilterQuery = filterQuery;
 						wizData.ScheduleId = tempScheduleID;
@@ -1034,7 +1035,7 @@ namespace ESECPlugIn
 
 						if(sIconPath != "")
 						{
-							wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + sIconPath);
+							wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, sIconPath));
 							wizData.ReportIconIndex = sIconPath;
 						}
 						else
@@ -1353,7 +1354,7 @@ namespace ESECPlugIn
 						crmiFramework.SetXMLFileName(m_plugin.FilterQueriesFile);
 						filterQuery = crmiFramework.LNSSFilterQuery;
 
-						wizData = new WizardData(Reporter.CustomReports.WizardType.EditScheduledReport2);
+						wizData = new WizardData(Reporter.CustomReports.WizardType.EditScheduleReport);
 						wizData.ScheduleFileName = Config.ScheduledReportsFile;
 						wizData.FilterQuery = filterQuery;
 						wizData.ScheduleId = tempScheduleID;
@@ -1403,7 +1404,7 @@ namespace ESECPlugIn
 
 						if(sIconPath != "")
 						{
-							wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + sIconPath);
+							wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, sIconPath));
 							wizData.ReportIconIndex = sIconPath;
 						}
 						else
@@ -1440,7 +1441,7 @@ namespace ESECPlugIn
 						curTool = crmiFramework_config.MainTool.FindTool(m_strItemId);
 
 						//Create a wizard object of type NewReport to pass to the scheduled report window
-						wizData = new WizardData(Reporter.CustomReports.WizardType.NewReport2);
+						wizData = new WizardData(Reporter.CustomReports.WizardType.NewScheduleGeneralReport);
 						wizData.FilterFramework = filterFramework;
 						wizData.ScheduleFileName = Config.ScheduledReportsFile;
 						wizData.DataFileName = m_sDataFile;
@@ -1450,7 +1451,7 @@ namespace ESECPlugIn
 						wizData.ReportName = curTool.GetProperty("name");
 						wizData.ReportDescription = curTool.GetProperty("description");
 						string sImagePath = curTool.GetProperty("imageIndex");
-						wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + sImagePath);
+						wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, sImagePath));
 						wizData.ReportIconIndex = sImagePath;
 						wizData.ApplicationId = m_sMainPluginId;
 						wizData.ApplicationName = m_plugin.ProductName;
@@ -1489,12 +1490,12 @@ namespace ESECPlugIn
 						curTool = crmiFramework_config.MainTool.FindTool(filterFramework.GetParentID());
 
 						//Create a wizard object of type ScheduleReport to pass to the scheduled report window
-						wizData = new WizardData(Reporter.CustomReports.WizardType.ScheduleReport);
+						wizData = new WizardData(Reporter.CustomReports.WizardType.NewScheduleCustomReport);
 						wizData.ScheduleFileName = Config.ScheduledReportsFile;
 						wizData.DataFileName = m_sDataFile;
 						wizData.ReportId = m_strItemId;
 						string sIconPath2= curTool.GetProperty("imageIndex");
-						wizData.ReportIcon = new Bitmap(m_plugin.ImagesFolder + "\\" + sIconPath2);
+						wizData.ReportIcon = new Bitmap(System.IO.Path.Combine(m_plugin.ImagesFolder, sIconPath2));
 						wizData.ReportIconIndex = sIconPath2;
 						wizData.ApplicationId = m_sMainPluginId;
 						wizData.ApplicationName = m_plugin.ProductName;

@@ -429,7 +429,7 @@ namespace Reporter.CustomReports
 			// A new framework object is built on each call, so every defaults load reads the file
 			// again.
 			reporterCRMI.Framework fw = new reporterCRMI.Framework();
-			fw.SetXMLFileName("\\"+_Data.ScheduleFileName);
+			fw.SetXMLFileName(_Data.ScheduleFileName);
 			return fw.ScheduleSettings;
 		}
 

@@ -689,7 +689,7 @@ namespace Reporter.CustomReports
 				dtToTime.Value = DateTime.Now;
 				if (_Data.Type == WizardType.EditReport ||
 					_Data.Type == WizardType.CustomDateSpecify ||
-					_Data.Type == WizardType.NewCustomReport) 
+					_Data.Type == WizardType.NewReport) 
 					LoadData();
 				else if (_Data.Type == WizardType.EditScheduleReport ||
 						_Data.Type == WizardType.NewScheduleCustomReport ||
@@ -945,7 +945,7 @@ namespace Reporter.CustomReports
 				_filter = _Data.FilterFramework.FindFilter(_Data.FilterId);
 			else if (_Data.Type == WizardType.CustomDateSpecify)
 				_filter = _Data.UseFilter;
-			else if (_Data.Type == WizardType.NewCustomReport)
+			else if (_Data.Type == WizardType.NewReport)
 				_filter = _Data.FilterFramework.GetDefaultFilter();
 
 			if (_filter != null)

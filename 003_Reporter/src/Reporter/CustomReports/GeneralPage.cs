@@ -567,7 +567,7 @@ namespace Reporter.CustomReports
 					"The scheduled report has not been found in the xml file. Canceling wizard.");
 				return false;
 			}
-			_ReportId = ScheduleSettings.GetProperty("reportid");
+			_ReportId = ScheduleSettings.GetProperty("parentID");
 			return true;
 		}
 
