@@ -27,7 +27,7 @@ namespace Tests
 			string source = AppDomain.CurrentDomain.BaseDirectory;
 			Directory.CreateDirectory(Path.Combine(Folder, "Data", "Images"));
 			foreach (string file in Directory.GetFiles(Path.Combine(source, "Data"), "*", SearchOption.AllDirectories))
-				File.Copy(file, Path.Combine(Folder, file.Substring(source.Length)));
+				File.Copy(file, Path.Combine(Folder, file.Substring(source.Length).TrimStart(Path.DirectorySeparatorChar)));
 			File.Copy(Path.Combine(source, "ScheduledReports.xml"), Path.Combine(Folder, "ScheduledReports.xml"));
 			Config.Folder = Folder;
 		}
@@ -136,10 +136,9 @@ namespace Tests
 					continue;
 				_Seen.Add(form);
 				Texts.Add(Ui.AllText(form));
-				if (_Steps.Count > 0)
-					_Steps.Dequeue()(form);
-				else
-					form.Close();
+				// Posted, not run here: a step that opens a nested dialog would hold up the timer.
+				Action<Form> step = _Steps.Count > 0 ? _Steps.Dequeue() : delegate (Form f) { f.Close(); };
+				form.BeginInvoke(new MethodInvoker(delegate { step(form); }));
 				return;
 			}
 		}

@@ -1198,13 +1198,13 @@ namespace ESECPlugIn
 
 				if(MessageBox.Show(Strings.GetString("IDS_RemoveFavoriteRep"), Strings.GetString("IDS_Confirm"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
-					// The id used for the lookup and for the remove request still carries the
-					// "fav" prefix.
+					// The lookup takes the report's own id, without the "fav" prefix; the remove
+					// request names the favourite node, prefix included.
 					if(m_strItemId.StartsWith("favrep"))
 					{
 						Framework crmiFramework = new Framework();
 						crmiFramework.SetXMLFileName(m_sConfigFile);
-						FxTool curTool = crmiFramework.MainTool.FindTool(m_strItemId);
+						FxTool curTool = crmiFramework.MainTool.FindTool(m_strItemId.Remove(0, 3));
 						curTool.SetProperty("favorite", "0");
 						curTool.SaveConfig(m_sConfigFile);
 					}
@@ -1213,8 +1213,8 @@ namespace ESECPlugIn
 						Framework crmiFramework = new Framework();
 						crmiFramework.SetXMLFileName(m_sDataFile);
 						FilterFramework ff = crmiFramework.LNSSData;
-						ff.MoveToTool(m_strItemId);
-						Filter cFilter = ff.FindFilter(m_strItemId);
+						ff.MoveToTool(m_strItemId.Remove(0, 3));
+						Filter cFilter = ff.FindFilter(m_strItemId.Remove(0, 3));
 						cFilter.SetProperty("favorite", false, "0");
 						cFilter.SaveFilters(m_sDataFile);
 					}

@@ -84,8 +84,13 @@ namespace reporterCRMI
 			_WorkingNode = Child(XmlCursor.First(_Document.DocumentElement, "defaults"), name);
 		}
 
+		/// <summary>
+		/// A child node also reads the attributes of its report, such as parentID.
+		/// </summary>
 		public string GetProperty(string name)
 		{
+			if (_WorkingNode != null && _WorkingNode.ParentNode == _Report && !_WorkingNode.HasAttribute(name))
+				return _Report.GetAttribute(name);
 			return _WorkingNode == null ? "" : _WorkingNode.GetAttribute(name);
 		}
 
