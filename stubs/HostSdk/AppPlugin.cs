@@ -134,7 +134,6 @@ namespace AppPlugin
 		public string SettingsXMLFile;
 		public string ModuleStringsFile;
 		public string ImagesFolder;
-		public string ProductName;
 
 		public PluginConfig(string sPluginId)
 		{
@@ -146,7 +145,14 @@ namespace AppPlugin
 			SettingsXMLFile = Path.Combine(folder, "Settings.xml");
 			ModuleStringsFile = Path.Combine(folder, "Strings.xml");
 			ImagesFolder = Path.Combine(folder, "Images");
-			ProductName = PluginImages.Setting(SettingsXMLFile, "General", "ProductName");
+		}
+
+		/// <summary>
+		/// Read from the settings file when asked for, not each time a PluginConfig is made.
+		/// </summary>
+		public string ProductName
+		{
+			get { return PluginImages.Setting(SettingsXMLFile, "General", "ProductName"); }
 		}
 	}
 

@@ -22,9 +22,12 @@ namespace reporterCRMI
 		public bool MoveToTool(string id)
 		{
 			_Tool = XmlCursor.Find(_Document.DocumentElement, "tool", "toolId", id);
-			XmlElement filter = FindFilterNode(id);
-			if (_Tool == null && filter != null)
-				_Tool = (XmlElement)filter.ParentNode;
+			if (_Tool == null)
+			{
+				XmlElement filter = FindFilterNode(id);
+				if (filter != null)
+					_Tool = (XmlElement)filter.ParentNode;
+			}
 			return _Tool != null;
 		}
 
