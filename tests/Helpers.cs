@@ -114,10 +114,18 @@ namespace Tests
 		{
 			foreach (Form form in new List<Form>(OpenForms()))
 			{
-				if (form.Visible && form.Modal && !(form is ProgressDialog.LoadReportDialog))
+				if (IsAnswerable(form))
 					return form;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// A modal window the test answers; the progress dialog closes by itself.
+		/// </summary>
+		private static bool IsAnswerable(Form form)
+		{
+			return form.Visible && form.Modal && !(form is ProgressDialog.LoadReportDialog);
 		}
 
 		private static IEnumerable<Form> OpenForms()
@@ -132,7 +140,7 @@ namespace Tests
 			forms.Reverse();
 			foreach (Form form in forms)
 			{
-				if (!form.Visible || !form.Modal || form is ProgressDialog.LoadReportDialog || _Seen.Contains(form))
+				if (!IsAnswerable(form) || _Seen.Contains(form))
 					continue;
 				_Seen.Add(form);
 				Texts.Add(Ui.AllText(form));

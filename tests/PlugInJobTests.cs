@@ -317,7 +317,9 @@ namespace Tests
 			ManualResetEvent release = new ManualResetEvent(false);
 			Thread holder = new Thread(delegate ()
 			{
-				Mutex mutex = new Mutex(true, "Global\\My.Mutex.Test");
+				// Owned by waiting for it: a mutex of that name may already exist in this process.
+				Mutex mutex = new Mutex(false, "Global\\My.Mutex.Test");
+				mutex.WaitOne();
 				taken.Set();
 				release.WaitOne();
 				mutex.ReleaseMutex();
