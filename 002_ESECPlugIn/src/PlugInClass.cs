@@ -57,6 +57,8 @@ namespace ESECPlugIn
 
 		private UserControl ctrl;
 
+		private UserControl invokeCtrl;
+
 		private WizardData wizData;
 
 		private string tempScheduleID="";
@@ -692,11 +694,9 @@ namespace ESECPlugIn
 						havingMutex=false;
 						mut = new MutexClass();
 
-						// A fresh control is created, and CreateControl is called on the UI thread
-						// so that it has a window handle. The worker thread can then use
-						// ctrl.Invoke to get back onto this thread.
-						ctrl = new UserControl();
-						ctrl.CreateControl();
+						// The control is created on the UI thread, so that it has a window handle.
+						// The worker thread can then use ctrl.Invoke to get back onto this thread.
+						ctrl = GetInvokeControl();
 						Thread WorkerThread = new Thread(new ThreadStart(DeleteReportThread));
 						WorkerThread.IsBackground = false;
 						WorkerThread.Start();
@@ -813,8 +813,7 @@ namespace ESECPlugIn
 				Strings.SetModule("Wizards");
 
 				mut = new MutexClass();
-				ctrl = new UserControl();
-				ctrl.CreateControl();
+				ctrl = GetInvokeControl();
 				Thread workerThread = new Thread(new ThreadStart(WorkerThread));
 				workerThread.IsBackground = false;
 				workerThread.Start();
@@ -1071,8 +1070,7 @@ namespace ESECPlugIn
 
 				mut = new MutexClass();
 
-				ctrl = new UserControl();
-				ctrl.CreateControl();
+				ctrl = GetInvokeControl();
 				Thread workerThread = new Thread(new ThreadStart(WorkerThread));
 				workerThread.IsBackground = false;
 				workerThread.Start();
@@ -1249,8 +1247,7 @@ namespace ESECPlugIn
 
 				mut = new MutexClass();
 
-				ctrl = new UserControl();
-				ctrl.CreateControl();
+				ctrl = GetInvokeControl();
 				Thread workerThread = new Thread(new ThreadStart(WorkerThread));
 				workerThread.IsBackground = false;
 				workerThread.Start();
@@ -1264,6 +1261,20 @@ namespace ESECPlugIn
 				return -1;
 			}
 
+		}
+
+		/// <summary>
+		/// The control that the worker threads invoke through. It is created once, on the UI
+		/// thread, and serves every action after that.
+		/// </summary>
+		private UserControl GetInvokeControl()
+		{
+			if(invokeCtrl == null)
+			{
+				invokeCtrl = new UserControl();
+				invokeCtrl.CreateControl();
+			}
+			return invokeCtrl;
 		}
 
 		/// <summary>

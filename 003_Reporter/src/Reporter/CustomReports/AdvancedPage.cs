@@ -368,7 +368,7 @@ namespace Reporter.CustomReports
 
 			/// <summary>
 			/// This uses the passed argument, which hides the field of the same name. Failures are
-			/// logged and swallowed, so the caller gets no error.
+			/// logged and passed on to the caller.
 			/// </summary>
 			public void SaveScheduleData(WizardData _Data)
 			{
@@ -391,6 +391,7 @@ namespace Reporter.CustomReports
 				catch (Exception e)
 				{
 					GFILog.LogEntry(GFILogType.Error, e.Message);
+					throw;
 				}
 			}
 		#endregion
@@ -410,6 +411,7 @@ namespace Reporter.CustomReports
 			{
 				_FolderOptions = dlg.FolderOptions;
 			}
+			dlg.Dispose();
 
         }
 
@@ -422,6 +424,7 @@ namespace Reporter.CustomReports
 			{
 				_EmailOptions = dlg.EmailOptions;
 			}
+			dlg.Dispose();
 		}
 
 		private ScheduleSettings GetDefaultsSettingsObject()

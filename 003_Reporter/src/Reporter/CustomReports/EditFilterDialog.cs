@@ -299,7 +299,8 @@ namespace Reporter.CustomReports
 				e.Graphics.DrawImage(imageListConditions.Images[custTab.ImageIndex], e.Bounds.Left + 2, e.Bounds.Top + 1, imageListConditions.ImageSize.Width, imageListConditions.ImageSize.Height);
 				// Text starts past the icon. With 16 px images, it is drawn 20 px from the left
 				// edge.
-				e.Graphics.DrawString(custTab.ToString(), e.Font, new System.Drawing.SolidBrush(e.ForeColor), e.Bounds.Left + imageListConditions.ImageSize.Width + 4, e.Bounds.Top + 2);
+				using(System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
+					e.Graphics.DrawString(custTab.ToString(), e.Font, brush, e.Bounds.Left + imageListConditions.ImageSize.Width + 4, e.Bounds.Top + 2);
 			}
 		}
 

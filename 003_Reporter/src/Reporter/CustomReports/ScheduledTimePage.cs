@@ -681,8 +681,7 @@ namespace Reporter.CustomReports
 
 					if(dlg == DialogResult.No)
 					{
-						edInterval.SelectAll();
-						edInterval.Focus();
+						dtData.Focus();
 						
 						return false;
 					}
@@ -751,6 +750,7 @@ namespace Reporter.CustomReports
 			catch(Exception e)
 			{
 				LandetroLogging.LANDETROLog.LogEntry(LandetroLogging.LANDETROLogType.ERROR, e.Message);
+				throw;
 			}
 		}
 		#endregion
