@@ -412,9 +412,9 @@ namespace ESECPlugIn
 
 						// The wizard has to be shown on the UI thread. The worker only fills
 						// wizData and then marshals back through ctrl.Invoke to openSpecialWizard.
-						Thread WorkerThread = new Thread(new ThreadStart(WorkerSpecialThread));
-						WorkerThread.IsBackground = false;
-						WorkerThread.Start(); 
+						Thread workerThread = new Thread(new ThreadStart(WorkerSpecialThread));
+						workerThread.IsBackground = false;
+						workerThread.Start(); 
 
 						// This loop pumps messages while it waits. Without Application.DoEvents
 						// the Invoke from the worker could never run on this thread, and both
@@ -697,9 +697,9 @@ namespace ESECPlugIn
 						// The control is created on the UI thread, so that it has a window handle.
 						// The worker thread can then use ctrl.Invoke to get back onto this thread.
 						ctrl = GetInvokeControl();
-						Thread WorkerThread = new Thread(new ThreadStart(DeleteReportThread));
-						WorkerThread.IsBackground = false;
-						WorkerThread.Start();
+						Thread workerThread = new Thread(new ThreadStart(DeleteReportThread));
+						workerThread.IsBackground = false;
+						workerThread.Start();
 
 						// ShowDialog blocks here until the worker thread closes
 						// m_LoadReportDialog.
@@ -1332,13 +1332,6 @@ namespace ESECPlugIn
 
 					progressCallback.StepTo(100);
 					progressCallback.End();
-
-					{
-						// Reached only after the mutex was obtained, so the flag was already true
-						// at this point.
-						havingMutex=true;
-					}
-
 				}
 				catch(Exception err)
 				{
@@ -1587,10 +1580,10 @@ namespace ESECPlugIn
 		{
 			// The fields are copied into locals at the start, so that UI actions that change
 			// m_strItemId while this thread runs cannot redirect the delete.
-			string itFile = m_sDataFile;
-			string m_sItemId = m_strItemId;
-			string m_sScheduledReportsFile = Config.ScheduledReportsFile;
-			string m_MainPluginId = m_sMainPluginId;
+			string sDataFile = m_sDataFile;
+			string sItemId = m_strItemId;
+			string sScheduledReportsFile = Config.ScheduledReportsFile;
+			string sMainPluginId = m_sMainPluginId;
 
 			IProgressCallback progressCallback = m_LoadReportDialog;
 			progressCallback.SetText(Strings.GetString("IDS_SYNCH"));
@@ -1637,11 +1630,6 @@ namespace ESECPlugIn
 
 					progressCallback.StepTo(100);
 					progressCallback.End();
-
-					{
-						havingMutex=true;
-					}
-
 				}
 				catch(Exception err)
 				{
@@ -1661,24 +1649,22 @@ namespace ESECPlugIn
 			{
 				Framework crmiFramework = new Framework();
 
-				crmiFramework.SetXMLFileName(itFile);
+				crmiFramework.SetXMLFileName(sDataFile);
 				FilterFramework ff = crmiFramework.LNSSData;
-				ff.MoveToTool(m_sItemId);
+				ff.MoveToTool(sItemId);
 				Framework crmiFramework1 = new Framework();
-				crmiFramework1.SetXMLFileName(m_sScheduledReportsFile);
+				crmiFramework1.SetXMLFileName(sScheduledReportsFile);
 				ScheduleSettings ss = crmiFramework1.ScheduleReports;
 				string filterID = "";
 
-				// des is read here but not used afterwards.
 				bool exists = ss.MoveFirstReport();
-				string des = ss.GetProperty("description");
 
 				while(exists == true)
 				{
 					filterID = ss.GetProperty("parentID");
-					if(filterID == m_sItemId)
+					if(filterID == sItemId)
 					{
-						GFILog.LogEntry(GFILogType.Trace, "Found scheduled report with id=" + ss.GetProperty("id") + " having its parent report the current custom report with id=" + m_sItemId + ". Deleting scheduled report with id=" + ss.GetProperty("id"));
+						GFILog.LogEntry(GFILogType.Trace, "Found scheduled report with id=" + ss.GetProperty("id") + " having its parent report the current custom report with id=" + sItemId + ". Deleting scheduled report with id=" + ss.GetProperty("id"));
 
 						// Removing a report moves the cursor onto the following entry. So the next
 						// step re-reads the current report instead of advancing; advancing here
@@ -1695,11 +1681,11 @@ namespace ESECPlugIn
 				}
 
 				//Save back scheduling xml
-				ss.SaveConfigFile(m_sScheduledReportsFile);
+				ss.SaveConfigFile(sScheduledReportsFile);
 				GFILog.LogEntry(GFILogType.Trace, "Scheduler xml file saved.");
 
 				//refresh scheduled reports page
-				_Framework.SendRequest(this, "ScheduledReport", "RefreshScheduledList", false, m_MainPluginId);
+				_Framework.SendRequest(this, "ScheduledReport", "RefreshScheduledList", false, sMainPluginId);
 
 				try
 				{
@@ -1717,20 +1703,19 @@ namespace ESECPlugIn
 				}
 
 				//Delete item from filterframework as we want when recaling run report to refresh data
-				ff.RemoveFilter(m_sItemId);
-				ff.SaveFilters(itFile);
+				ff.RemoveFilter(sItemId);
+				ff.SaveFilters(sDataFile);
 
 				//Delete the node from plugin's explorer view
-				string nodeID = m_sItemId;
-				_Framework.DeleteNode(m_sItemId);
-				if(m_hGeneratedReportPlugins.Contains(nodeID) == true)
+				_Framework.DeleteNode(sItemId);
+				if(m_hGeneratedReportPlugins.Contains(sItemId) == true)
 				{
-					m_hGeneratedReportPlugins.Remove(nodeID);
+					m_hGeneratedReportPlugins.Remove(sItemId);
 				}
 
 				//Also delete the node from "Favorite Reports"
 				//Remove from the favorite list
-				_Framework.SendRequest(this, "MainApp", "RemoveFavoriteReport", false, "fav"+nodeID, m_MainPluginId);
+				_Framework.SendRequest(this, "MainApp", "RemoveFavoriteReport", false, "fav"+sItemId, sMainPluginId);
 			}
 			catch(Exception err)
 			{
