@@ -393,9 +393,9 @@ namespace ESECPlugIn
                 string[] sortFieldsArray = sortFields.Split(",".ToCharArray());
                 int sortIndex = 0;
                 string sortProperty = "";
-                foreach (string sortArray in sortFieldsArray) {
+                foreach (string sortField in sortFieldsArray) {
                     if (sortIndex == iSortSelected) {
-                        sortProperty = sortArray; //gets database sort text
+                        sortProperty = sortField; //gets database sort text
                         break;
                     }
                     sortIndex++;
@@ -860,9 +860,9 @@ namespace ESECPlugIn
                 string[] sortFieldsArray = sortFields.Split(",".ToCharArray());
                 int sortIndex = 0;
                 string sortProperty = "";
-                foreach (string sortArray in sortFieldsArray) {
+                foreach (string sortField in sortFieldsArray) {
                     if (sortIndex == iSortSelected) {
-                        sortProperty = sortArray; //gets database sort text
+                        sortProperty = sortField; //gets database sort text
                         break;
                     }
                     sortIndex++;
@@ -969,7 +969,7 @@ namespace ESECPlugIn
         /// Scheduled data parameters, with the same three-slot result as the on-demand overload.
         /// strWhere has a third slot that is never filled, so the join skips it.
         /// </summary>
-        public string[] GetDataParam(AppPlugIn p_appPlugIn, ScheduleSettings schedSettings, string m_sConnectionString, string sDatabaseType, Filter filter)
+        public string[] GetDataParam(AppPlugIn p_appPlugIn, ScheduleSettings schedSettings, string sConnectionString, string sDatabaseType, Filter filter)
         {
             try
             {
@@ -1101,51 +1101,51 @@ namespace ESECPlugIn
         /// one condition the whole list is wrapped in parentheses, so outer ANDs bind to it as a
         /// group.
         /// </summary>
-        public static string GetTabGeneralDataParam( string sRunCondition, Filter m_filter, string FilterQueriesFile)
+        public static string GetTabGeneralDataParam( string sRunCondition, Filter filter, string FilterQueriesFile)
         {
             string strWhere = "";
-            m_filter.SelectTab("tabGeneral");
+            filter.SelectTab("tabGeneral");
             Framework mainFramework = new Framework();
             mainFramework.SetXMLFileName(FilterQueriesFile);
             FilterQuery filterQuery = mainFramework.LNSSFilterQuery;
             int iFilterCount = 0;
             int rBr = 0, lBr = 0;
-            for(bool retData = m_filter.MoveFirstQuery(); retData; retData = m_filter.MoveNextQuery())
+            for(bool retData = filter.MoveFirstQuery(); retData; retData = filter.MoveNextQuery())
             {
                 string strRealValue = "";
                 // Rows flagged with a sample value store the real value separately. Otherwise the
                 // row's default property holds it.
-                if(m_filter.GetQueryProperty("hasSampleValue") == "1")
+                if(filter.GetQueryProperty("hasSampleValue") == "1")
                 {
-                    strRealValue = m_filter.GetQueryProperty("realValue");
+                    strRealValue = filter.GetQueryProperty("realValue");
                 }
                 else
                 {
-                    strRealValue = m_filter.GetQueryProperty(null);
+                    strRealValue = filter.GetQueryProperty(null);
                 }
                                 
                 // Bracket counts carry over from the previous row if parsing throws. A bad
                 // lbracket also skips the rbracket parse, so both keep their old values.
                 try {
-                    if(m_filter.GetQueryProperty("lbracket") == "") {
+                    if(filter.GetQueryProperty("lbracket") == "") {
                         lBr = 0;
                     } else {
-                        lBr = Int32.Parse(m_filter.GetQueryProperty("lbracket"));
+                        lBr = Int32.Parse(filter.GetQueryProperty("lbracket"));
                     }
                     
-                    if(m_filter.GetQueryProperty("rbracket") == "") {
+                    if(filter.GetQueryProperty("rbracket") == "") {
                         rBr = 0;
                     } else {
-                        rBr = Int32.Parse(m_filter.GetQueryProperty("rbracket"));
+                        rBr = Int32.Parse(filter.GetQueryProperty("rbracket"));
                     }
                 } catch(Exception e) {
                     GFILog.LogEntry(GFILogType.errorLog, e.ToString());
                 }
 
-                string strData = FormatQueryString(m_filter.GetQueryProperty("name"),
-                    m_filter.GetQueryProperty("stringcondition"),
+                string strData = FormatQueryString(filter.GetQueryProperty("name"),
+                    filter.GetQueryProperty("stringcondition"),
                     strRealValue,
-                    m_filter.GetQueryProperty("operator"),
+                    filter.GetQueryProperty("operator"),
                     filterQuery, lBr, rBr);
 
                 if (strData != null && strData.Length > 0)
@@ -1160,46 +1160,46 @@ namespace ESECPlugIn
             return strWhere;
         }
 
-        private static string GetTabGeneralDataParam( ScheduleSettings schedSettings, string FilterQueriesFile, Filter m_filter)
+        private static string GetTabGeneralDataParam( ScheduleSettings schedSettings, string FilterQueriesFile, Filter filter)
         {
             string strWhere = "";
-            m_filter.SelectTab("tabGeneral");
+            filter.SelectTab("tabGeneral");
             Framework mainFramework = new Framework();
             mainFramework.SetXMLFileName(FilterQueriesFile);
             FilterQuery filterQuery = mainFramework.LNSSFilterQuery;
             int iFilterCount = 0;
             int lBr = 0, rBr = 0;
-            for(bool retData = m_filter.MoveFirstQuery(); retData; retData = m_filter.MoveNextQuery())
+            for(bool retData = filter.MoveFirstQuery(); retData; retData = filter.MoveNextQuery())
             {
                 string strRealValue = "";
-                if(m_filter.GetQueryProperty("hasSampleValue") == "1")
+                if(filter.GetQueryProperty("hasSampleValue") == "1")
                 {
-                    strRealValue = m_filter.GetQueryProperty("realValue");
+                    strRealValue = filter.GetQueryProperty("realValue");
                 }
                 else
                 {
-                    strRealValue = m_filter.GetQueryProperty(null);
+                    strRealValue = filter.GetQueryProperty(null);
                 }
 
                 try {
-                    if (m_filter.GetQueryProperty("lbracket") == "") {
+                    if (filter.GetQueryProperty("lbracket") == "") {
                         lBr = 0;
                     } else {
-                        lBr = Int32.Parse(m_filter.GetQueryProperty("lbracket"));
+                        lBr = Int32.Parse(filter.GetQueryProperty("lbracket"));
                     }
 
-                    if (m_filter.GetQueryProperty("rbracket") == "") {
+                    if (filter.GetQueryProperty("rbracket") == "") {
                         rBr = 0;
                     } else {
-                        rBr = Int32.Parse(m_filter.GetQueryProperty("rbracket"));
+                        rBr = Int32.Parse(filter.GetQueryProperty("rbracket"));
                     }
                 } catch(Exception e) {
                     GFILog.LogEntry(GFILogType.errorLog, e.ToString());
                 }
-                string strData = FormatQueryString(m_filter.GetQueryProperty("name"), 
-                    m_filter.GetQueryProperty("stringcondition"), 
+                string strData = FormatQueryString(filter.GetQueryProperty("name"), 
+                    filter.GetQueryProperty("stringcondition"), 
                     strRealValue, 
-                    m_filter.GetQueryProperty("operator"), 
+                    filter.GetQueryProperty("operator"), 
                     filterQuery, lBr, rBr);
                 
                 if (strData != null && strData.Length > 0)
@@ -2088,19 +2088,19 @@ namespace ESECPlugIn
         /// "disabled" or the selected index is not in the list, and "" for an unknown field name.
         /// sortSelected is matched as text against the zero-based index, so "01" never matches.
         /// </summary>
-        public static string GetSortConditionParam(Filter m_filter)
+        public static string GetSortConditionParam(Filter filter)
         {
-            m_filter.SelectTab("tabGeneral");
+            filter.SelectTab("tabGeneral");
             string[] sortFields = null;
-            string sortString = m_filter.GetProperty("sortFields", true);
+            string sortString = filter.GetProperty("sortFields", true);
             // An empty sortFields is not treated as disabled. It splits into one empty field,
             // leaves property empty, and is logged as unretrievable.
             if (sortString == "disabled")
                 return null;
             sortFields = sortString.Split(",".ToCharArray());
 
-            string sortSelected = m_filter.GetProperty("sortSelected", true);
-            string sortDirection = m_filter.GetProperty("sortDirection", true);
+            string sortSelected = filter.GetProperty("sortSelected", true);
+            string sortDirection = filter.GetProperty("sortDirection", true);
 
             int index = 0;
             string property = "";
