@@ -362,31 +362,31 @@ namespace Reporter.CustomReports
 
 		#endregion
 		#region Save to datastore
-			public void SaveData(Filter filter, WizardData _Data)
+			public void SaveData(Filter filter, WizardData wizData)
 			{
 			}
 
 			/// <summary>
-			/// This uses the passed argument, which hides the field of the same name. Failures are
-			/// logged and passed on to the caller.
+			/// This writes through the passed wizard data. Failures are logged and passed on to the
+			/// caller.
 			/// </summary>
-			public void SaveScheduleData(WizardData _Data)
+			public void SaveScheduleData(WizardData wizData)
 			{
 				try
 				{
 
 					if (chkExport.Checked == false)
-						_Data.ScheduleSettings.SetProperty("export", "0");
+						wizData.ScheduleSettings.SetProperty("export", "0");
 					else
-						_Data.ScheduleSettings.SetProperty("export", "1");
+						wizData.ScheduleSettings.SetProperty("export", "1");
 
 					if (chkMail.Checked == false)
-						_Data.ScheduleSettings.SetProperty("sendemail", "0");
+						wizData.ScheduleSettings.SetProperty("sendemail", "0");
 					else
-						_Data.ScheduleSettings.SetProperty("sendemail", "1");
+						wizData.ScheduleSettings.SetProperty("sendemail", "1");
 		
-					SaveFolderOptions(_Data);
-					SaveEmailOptions(_Data);
+					SaveFolderOptions(wizData);
+					SaveEmailOptions(wizData);
 				}
 				catch (Exception e)
 				{
@@ -504,30 +504,30 @@ namespace Reporter.CustomReports
       
 		}
 
-		private void SaveFolderOptions(WizardData _Data)
+		private void SaveFolderOptions(WizardData wizData)
 		{
-			_Data.ScheduleSettings.SetScheduledWorkingNode("folder");
-			_Data.ScheduleSettings.SetProperty("isUsed", _FolderOptions.OverrideFolderOptions ? "1" : "0");
+			wizData.ScheduleSettings.SetScheduledWorkingNode("folder");
+			wizData.ScheduleSettings.SetProperty("isUsed", _FolderOptions.OverrideFolderOptions ? "1" : "0");
 			// The folder and format are written even when the override is off, so defaults loaded
 			// earlier are copied into the schedule.
-			_Data.ScheduleSettings.SetProperty("folder", _FolderOptions.Folder);
-			_Data.ScheduleSettings.SetProperty("format", _FolderOptions.ReportFormat.ToString());
+			wizData.ScheduleSettings.SetProperty("folder", _FolderOptions.Folder);
+			wizData.ScheduleSettings.SetProperty("format", _FolderOptions.ReportFormat.ToString());
 		}
-		private void SaveEmailOptions(WizardData _Data)
+		private void SaveEmailOptions(WizardData wizData)
 		{
-			_Data.ScheduleSettings.SetScheduledWorkingNode("email");
-			_Data.ScheduleSettings.SetProperty("isUsed", _EmailOptions.OverrideEmail ? "1" : "0");
-			_Data.ScheduleSettings.SetProperty("to", _EmailOptions.ToEmailAdress);
-			_Data.ScheduleSettings.SetProperty("cc", _EmailOptions.CCEmailAdress);
-			_Data.ScheduleSettings.SetProperty("from", _EmailOptions.FromEmailAdress);
-			_Data.ScheduleSettings.SetProperty("server", _EmailOptions.SMTPServer);
-			_Data.ScheduleSettings.SetProperty("port", _EmailOptions.SMTPServerPort);
-			_Data.ScheduleSettings.SetProperty("username", _EmailOptions.SMTPUser);
+			wizData.ScheduleSettings.SetScheduledWorkingNode("email");
+			wizData.ScheduleSettings.SetProperty("isUsed", _EmailOptions.OverrideEmail ? "1" : "0");
+			wizData.ScheduleSettings.SetProperty("to", _EmailOptions.ToEmailAdress);
+			wizData.ScheduleSettings.SetProperty("cc", _EmailOptions.CCEmailAdress);
+			wizData.ScheduleSettings.SetProperty("from", _EmailOptions.FromEmailAdress);
+			wizData.ScheduleSettings.SetProperty("server", _EmailOptions.SMTPServer);
+			wizData.ScheduleSettings.SetProperty("port", _EmailOptions.SMTPServerPort);
+			wizData.ScheduleSettings.SetProperty("username", _EmailOptions.SMTPUser);
 			// This is paired with GetEncryptProperty in LoadEmailOptions, so the password is
 			// stored in the form that loading reads back.
-			_Data.ScheduleSettings.SetEncryptProperty("password", _EmailOptions.SMTPPassword);
-			_Data.ScheduleSettings.SetProperty("isSMTP", _EmailOptions.SMTPRequiresAuth ? "1" : "0");
-			_Data.ScheduleSettings.SetProperty("format", _EmailOptions.ReportFormat.ToString());
+			wizData.ScheduleSettings.SetEncryptProperty("password", _EmailOptions.SMTPPassword);
+			wizData.ScheduleSettings.SetProperty("isSMTP", _EmailOptions.SMTPRequiresAuth ? "1" : "0");
+			wizData.ScheduleSettings.SetProperty("format", _EmailOptions.ReportFormat.ToString());
 		}
 		#endregion
 

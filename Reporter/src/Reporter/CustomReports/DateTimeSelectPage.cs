@@ -784,9 +784,9 @@ namespace Reporter.CustomReports
 			set { _Data = value; }
 		}
 
-		public void SaveData(Filter filter, WizardData _Data) 
+		public void SaveData(Filter filter, WizardData wizData) 
 		{
-			IFormatProvider	foundCIformat = new System.Globalization.CultureInfo("en-US", false);
+			IFormatProvider	culture = new System.Globalization.CultureInfo("en-US", false);
 
 			filter.SelectTab("tabPeriod");
 			if (rbRelative.Checked) 
@@ -800,7 +800,7 @@ namespace Reporter.CustomReports
 				// The day is stored as an OLE Automation date, a double counting days with the
 				// time as the fraction, so noon ends in ".5". Formatting with en-US always writes
 				// a "." decimal point, whatever the user's culture.
-				filter.SetProperty("dayDate", true, dtDay.Value.ToOADate().ToString(foundCIformat));
+				filter.SetProperty("dayDate", true, dtDay.Value.ToOADate().ToString(culture));
 			}
 			else if (rbMonth.Checked)
 			{
@@ -819,8 +819,8 @@ namespace Reporter.CustomReports
 					this.dtToTime.Value.Minute, this.dtToTime.Value.Second, 0);
 				// Both ends keep their time of day in the fraction; the load methods restore date
 				// and time from the one value.
-				filter.SetProperty("rangeFirst", true, fromDate.ToOADate().ToString(foundCIformat));
-				filter.SetProperty("rangeLast", true, toDate.ToOADate().ToString(foundCIformat));
+				filter.SetProperty("rangeFirst", true, fromDate.ToOADate().ToString(culture));
+				filter.SetProperty("rangeLast", true, toDate.ToOADate().ToString(culture));
 			}
 			// workHours is read when the page loads and written back unchanged; an empty value is
 			// not written.
@@ -828,44 +828,44 @@ namespace Reporter.CustomReports
 				filter.SetProperty("workHours", true, workHours);
 		}
 
-		public void SaveScheduleData(WizardData _Data) 
+		public void SaveScheduleData(WizardData wizData) 
 		{
-			IFormatProvider	foundCIformat = new System.Globalization.CultureInfo("en-US", false);
+			IFormatProvider	culture = new System.Globalization.CultureInfo("en-US", false);
 
 			// If the schedule entry cannot be reached, nothing is saved and no error is reported.
-			if (_Data.ScheduleSettings.MoveToReport(_Data.ScheduleId)) 
+			if (wizData.ScheduleSettings.MoveToReport(wizData.ScheduleId)) 
 			{
-				_Data.ScheduleSettings.SetScheduledWorkingNode("tabPeriod");
+				wizData.ScheduleSettings.SetScheduledWorkingNode("tabPeriod");
 				if (rbRelative.Checked) 
 				{
-					_Data.ScheduleSettings.SetProperty("selectedType", useRelative);
-					_Data.ScheduleSettings.SetProperty("relativeVal", cbRelative.SelectedIndex.ToString());
+					wizData.ScheduleSettings.SetProperty("selectedType", useRelative);
+					wizData.ScheduleSettings.SetProperty("relativeVal", cbRelative.SelectedIndex.ToString());
 				}
 				else if (rbDay.Checked)
 				{
-					_Data.ScheduleSettings.SetProperty("selectedType", useDay);
-					_Data.ScheduleSettings.SetProperty("dayDate", dtDay.Value.ToOADate().ToString(foundCIformat));
+					wizData.ScheduleSettings.SetProperty("selectedType", useDay);
+					wizData.ScheduleSettings.SetProperty("dayDate", dtDay.Value.ToOADate().ToString(culture));
 				}
 				else if (rbMonth.Checked)
 				{
-					_Data.ScheduleSettings.SetProperty("selectedType", useMonth);
-					_Data.ScheduleSettings.SetProperty("monthYear", edYear.Text);
-					_Data.ScheduleSettings.SetProperty("monthMonth", cbMonth.SelectedIndex.ToString());
+					wizData.ScheduleSettings.SetProperty("selectedType", useMonth);
+					wizData.ScheduleSettings.SetProperty("monthYear", edYear.Text);
+					wizData.ScheduleSettings.SetProperty("monthMonth", cbMonth.SelectedIndex.ToString());
 				}
 				else if (rbDateRange.Checked) 
 				{
-					_Data.ScheduleSettings.SetProperty("selectedType", useRange);
+					wizData.ScheduleSettings.SetProperty("selectedType", useRange);
 					// Need to combine the times and datas into new dateTimes
 					DateTime fromDate = new DateTime(this.dtFromDate.Value.Year, this.dtFromDate.Value.Month, this.dtFromDate.Value.Day, this.dtFromTime.Value.Hour,
 						this.dtFromTime.Value.Minute, this.dtFromTime.Value.Second, 0);
 
 					DateTime toDate = new DateTime(this.dtToDate.Value.Year, this.dtToDate.Value.Month, this.dtToDate.Value.Day, this.dtToTime.Value.Hour,
 						this.dtToTime.Value.Minute, this.dtToTime.Value.Second, 0);
-					_Data.ScheduleSettings.SetProperty("rangeFirst", fromDate.ToOADate().ToString(foundCIformat));
-					_Data.ScheduleSettings.SetProperty("rangeLast", toDate.ToOADate().ToString(foundCIformat));
+					wizData.ScheduleSettings.SetProperty("rangeFirst", fromDate.ToOADate().ToString(culture));
+					wizData.ScheduleSettings.SetProperty("rangeLast", toDate.ToOADate().ToString(culture));
 				}
 				if (workHours != "")
-					_Data.ScheduleSettings.SetProperty("workHours", workHours);
+					wizData.ScheduleSettings.SetProperty("workHours", workHours);
 			}
 		}
 		#endregion
@@ -936,24 +936,24 @@ namespace Reporter.CustomReports
 		}
 		private void LoadData()
 		{
-			System.Globalization.CultureInfo foundCIformat = new System.Globalization.CultureInfo("en-US", false);
+			System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("en-US", false);
 
 			// The lookups below can return null; if they do, nothing is loaded and the defaults
 			// set in InitializePage stay.
-			Filter _filter = new Filter(null, null);
+			Filter filter = new Filter(null, null);
 			if (_Data.Type == WizardType.EditReport)
-				_filter = _Data.FilterFramework.FindFilter(_Data.FilterId);
+				filter = _Data.FilterFramework.FindFilter(_Data.FilterId);
 			else if (_Data.Type == WizardType.CustomDateSpecify)
-				_filter = _Data.UseFilter;
+				filter = _Data.UseFilter;
 			else if (_Data.Type == WizardType.NewReport)
-				_filter = _Data.FilterFramework.GetDefaultFilter();
+				filter = _Data.FilterFramework.GetDefaultFilter();
 
-			if (_filter != null)
+			if (filter != null)
 			{
 				string selectedType = "";
-				_filter.SelectTab("tabPeriod");
-				workHours = _filter.GetProperty("workHours", true);
-				selectedType = _filter.GetProperty("selectedType", true);
+				filter.SelectTab("tabPeriod");
+				workHours = filter.GetProperty("workHours", true);
+				selectedType = filter.GetProperty("selectedType", true);
 				switch (selectedType)
 				{
 					case useRelative:
@@ -962,7 +962,7 @@ namespace Reporter.CustomReports
 						{
 							// A missing, non-numeric or out-of-range index throws and falls back
 							// to the first entry.
-							cbRelative.SelectedIndex = Convert.ToInt32(_filter.GetProperty("relativeVal", true));
+							cbRelative.SelectedIndex = Convert.ToInt32(filter.GetProperty("relativeVal", true));
 						}
 						catch
 						{
@@ -973,10 +973,10 @@ namespace Reporter.CustomReports
 						rbMonth.Checked = true;
 						// The stored year is shown as it is; it is only checked when the user
 						// presses Next.
-						edYear.Text = _filter.GetProperty("monthYear", true);
+						edYear.Text = filter.GetProperty("monthYear", true);
 						try
 						{
-							cbMonth.SelectedIndex = Convert.ToInt32(_filter.GetProperty("monthMonth", true));
+							cbMonth.SelectedIndex = Convert.ToInt32(filter.GetProperty("monthMonth", true));
 						}
 						catch
 						{
@@ -989,7 +989,7 @@ namespace Reporter.CustomReports
 						{
 							// The stored text is read with en-US, matching the "." decimal point
 							// written by SaveData.
-							this.dtDay.Value = DateTime.FromOADate(Convert.ToDouble(_filter.GetProperty("dayDate", true), foundCIformat));
+							this.dtDay.Value = DateTime.FromOADate(Convert.ToDouble(filter.GetProperty("dayDate", true), culture));
 						}
 						catch
 						{
@@ -1002,9 +1002,9 @@ namespace Reporter.CustomReports
 						{
 							// This makes sure the parse uses "." as the decimal point, the same
 							// one SaveData writes.
-							foundCIformat.NumberFormat.NumberDecimalSeparator = ".";
-							DateTime fromTime = DateTime.FromOADate(Convert.ToDouble(_filter.GetProperty("rangeFirst", true), foundCIformat));
-							DateTime toTime = DateTime.FromOADate(Convert.ToDouble(_filter.GetProperty("rangeLast", true), foundCIformat));
+							culture.NumberFormat.NumberDecimalSeparator = ".";
+							DateTime fromTime = DateTime.FromOADate(Convert.ToDouble(filter.GetProperty("rangeFirst", true), culture));
+							DateTime toTime = DateTime.FromOADate(Convert.ToDouble(filter.GetProperty("rangeLast", true), culture));
 							// The same value goes to the date and the time picker; each one shows
 							// only its own part.
 							this.dtFromDate.Value = fromTime;
@@ -1025,7 +1025,7 @@ namespace Reporter.CustomReports
 		}
 		private void LoadScheduleData() 
 		{
-			System.Globalization.CultureInfo foundCIformat = new System.Globalization.CultureInfo("en-US", false);
+			System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("en-US", false);
 			
 			// Editing a schedule reads its own stored settings; a new schedule starts from the
 			// report's filter.
@@ -1066,7 +1066,7 @@ namespace Reporter.CustomReports
 							rbDay.Checked = true;
 							try
 							{
-								this.dtDay.Value = DateTime.FromOADate(Convert.ToDouble(_Data.ScheduleSettings.GetProperty("dayDate"), foundCIformat));
+								this.dtDay.Value = DateTime.FromOADate(Convert.ToDouble(_Data.ScheduleSettings.GetProperty("dayDate"), culture));
 							}
 							catch
 							{
@@ -1077,9 +1077,9 @@ namespace Reporter.CustomReports
 							rbDateRange.Checked = true;
 							try
 							{
-								foundCIformat.NumberFormat.NumberDecimalSeparator = ".";
-								DateTime fromTime = DateTime.FromOADate(Convert.ToDouble(_Data.ScheduleSettings.GetProperty("rangeFirst"), foundCIformat));
-								DateTime toTime = DateTime.FromOADate(Convert.ToDouble(_Data.ScheduleSettings.GetProperty("rangeLast"), foundCIformat));
+								culture.NumberFormat.NumberDecimalSeparator = ".";
+								DateTime fromTime = DateTime.FromOADate(Convert.ToDouble(_Data.ScheduleSettings.GetProperty("rangeFirst"), culture));
+								DateTime toTime = DateTime.FromOADate(Convert.ToDouble(_Data.ScheduleSettings.GetProperty("rangeLast"), culture));
 								this.dtFromDate.Value = fromTime;
 								this.dtFromTime.Value = fromTime;
 								this.dtToDate.Value = toTime;
@@ -1098,32 +1098,32 @@ namespace Reporter.CustomReports
 			}
 			else if (_Data.Type == WizardType.NewScheduleGeneralReport || _Data.Type == WizardType.NewScheduleCustomReport)
 			{
-				Filter _filter = new Filter(null, null);
+				Filter filter = new Filter(null, null);
 				if (_Data.Type == WizardType.NewScheduleGeneralReport) 
 				{
 					// The tool must be selected before the filter lookup, which searches within
 					// it.
 					_Data.FilterFramework.MoveToTool(_Data.ReportId);
-					_filter = _Data.FilterFramework.GetDefaultFilter();
+					filter = _Data.FilterFramework.GetDefaultFilter();
 				}
 				if (_Data.Type == WizardType.NewScheduleCustomReport) 
 				{
 					_Data.FilterFramework.MoveToTool(_Data.ReportId);
-					_filter = _Data.FilterFramework.FindFilter(_Data.ReportId);
+					filter = _Data.FilterFramework.FindFilter(_Data.ReportId);
 				}
-				if (_filter != null)
+				if (filter != null)
 				{
-					_filter.SelectTab("tabPeriod");
-					workHours = _filter.GetProperty("workHours", true);
+					filter.SelectTab("tabPeriod");
+					workHours = filter.GetProperty("workHours", true);
 					string selectedType = "";
-					selectedType = _filter.GetProperty("selectedType", true);
+					selectedType = filter.GetProperty("selectedType", true);
 					switch (selectedType)
 					{
 						case useRelative:
 							rbRelative.Checked = true;
 							try
 							{
-								cbRelative.SelectedIndex = Convert.ToInt32(_filter.GetProperty("relativeVal", true));
+								cbRelative.SelectedIndex = Convert.ToInt32(filter.GetProperty("relativeVal", true));
 							}
 							catch
 							{
@@ -1132,10 +1132,10 @@ namespace Reporter.CustomReports
 							break;
 						case useMonth:		
 							rbMonth.Checked = true;
-							edYear.Text = _filter.GetProperty("monthYear", true);
+							edYear.Text = filter.GetProperty("monthYear", true);
 							try
 							{
-								cbMonth.SelectedIndex = Convert.ToInt32(_filter.GetProperty("monthMonth", true));
+								cbMonth.SelectedIndex = Convert.ToInt32(filter.GetProperty("monthMonth", true));
 							}
 							catch
 							{
@@ -1146,7 +1146,7 @@ namespace Reporter.CustomReports
 							rbDay.Checked = true;
 							try
 							{
-								this.dtDay.Value = DateTime.FromOADate(Convert.ToDouble(_filter.GetProperty("dayDate", true), foundCIformat));
+								this.dtDay.Value = DateTime.FromOADate(Convert.ToDouble(filter.GetProperty("dayDate", true), culture));
 							}
 							catch
 							{
@@ -1157,8 +1157,8 @@ namespace Reporter.CustomReports
 							rbDateRange.Checked = true;
 							try
 							{
-								DateTime fromTime = DateTime.FromOADate(Convert.ToDouble(_filter.GetProperty("rangeFirst", true), foundCIformat));
-								DateTime toTime = DateTime.FromOADate(Convert.ToDouble(_filter.GetProperty("rangeLast", true), foundCIformat));
+								DateTime fromTime = DateTime.FromOADate(Convert.ToDouble(filter.GetProperty("rangeFirst", true), culture));
+								DateTime toTime = DateTime.FromOADate(Convert.ToDouble(filter.GetProperty("rangeLast", true), culture));
 								this.dtFromDate.Value = fromTime;
 								this.dtFromTime.Value = fromTime;
 								this.dtToDate.Value = toTime;

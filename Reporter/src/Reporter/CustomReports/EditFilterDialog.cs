@@ -268,7 +268,7 @@ namespace Reporter.CustomReports
 		}
 
 		/// <summary>
-		/// El primer item de las condiciones se trata distinto.
+		/// The first condition item is treated differently.
 		/// </summary>
 		public bool IsFirst
 		{
@@ -288,7 +288,7 @@ namespace Reporter.CustomReports
 			// The index is -1 when there is no item to draw, for example when nothing is selected.
 			if(e.Index >= 0 && e.Index < cbFilterField.Items.Count)
 			{
-				FilterItem custTab = cbFilterField.Items[e.Index] as FilterItem;
+				FilterItem filterItem = cbFilterField.Items[e.Index] as FilterItem;
 
 				e.DrawBackground();
 				if ((e.State & System.Windows.Forms.DrawItemState.Focus) == System.Windows.Forms.DrawItemState.Focus)
@@ -296,11 +296,11 @@ namespace Reporter.CustomReports
                     e.DrawFocusRectangle();
 				}
 
-				e.Graphics.DrawImage(imageListConditions.Images[custTab.ImageIndex], e.Bounds.Left + 2, e.Bounds.Top + 1, imageListConditions.ImageSize.Width, imageListConditions.ImageSize.Height);
+				e.Graphics.DrawImage(imageListConditions.Images[filterItem.ImageIndex], e.Bounds.Left + 2, e.Bounds.Top + 1, imageListConditions.ImageSize.Width, imageListConditions.ImageSize.Height);
 				// Text starts past the icon. With 16 px images, it is drawn 20 px from the left
 				// edge.
 				using(System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
-					e.Graphics.DrawString(custTab.ToString(), e.Font, brush, e.Bounds.Left + imageListConditions.ImageSize.Width + 4, e.Bounds.Top + 2);
+					e.Graphics.DrawString(filterItem.ToString(), e.Font, brush, e.Bounds.Left + imageListConditions.ImageSize.Width + 4, e.Bounds.Top + 2);
 			}
 		}
 
@@ -374,7 +374,7 @@ namespace Reporter.CustomReports
 				if (cbCondition.SelectedItem == null)
 					cbCondition.SelectedItem = cbCondition.Items[0];
 
-				// Determinar el estado del campo del tipo de valor segun el tipo de chequeo seleccionado
+				// Set the state of the value field from the selected relation's validation method
 				string selectedItem = _Data.FilterQuery.GetFirstCondition();
 				if (selectedItem != null)
 				{
@@ -420,7 +420,7 @@ namespace Reporter.CustomReports
 			{
 				string selectedItem = _Data.FilterQuery.GetFirstCondition();
 
-				// Determinar el metodo de chequeo seleccionado
+				// Find the validation method of the selected relation
 				while(cbCondition.SelectedItem.ToString().Equals(selectedItem) == false || selectedItem == "")
 				{
 					selectedItem = _Data.FilterQuery.GetNextCondition();
@@ -638,7 +638,7 @@ namespace Reporter.CustomReports
 			{
 				if (cbCondition.SelectedItem == null)
 					cbCondition.SelectedItem = cbCondition.Items[0];
-				// Determinar el estado del campo del tipo de valor segun el tipo de chequeo seleccionado
+				// Set the state of the value field from the selected relation's validation method
 				string selectedItem = _Data.FilterQuery.GetFirstCondition();
 				if (selectedItem != null)
 				{

@@ -271,27 +271,27 @@ namespace Reporter.CustomReports
 		}
 
 		/// <summary>
-		/// Writes this page's choices into the general tab of the given filter. The parameter _Data
-		/// hides the field of the same name. sortFields must already be loaded by LoadData.
+		/// Writes this page's choices into the general tab of the given filter. sortFields must
+		/// already be loaded by LoadData.
 		/// </summary>
-		public void SaveData(Filter filter, WizardData _Data)
+		public void SaveData(Filter filter, WizardData wizData)
 		{
 			// Update qery properties
 			filter.SelectTab("tabGeneral");	
 
-			filter.SetProperty("queryId", false, _Data.QueryId);
+			filter.SetProperty("queryId", false, wizData.QueryId);
 			
 			// The report file could be changed in the List Report Page
-			string _ReportFile = "";
+			string reportFile = "";
 
 			// Check if the report file should be changed (in case of standard reports...)
-			if(_ReportFile != "")
+			if(reportFile != "")
 			{
-				filter.SetProperty("reportFile", false, _ReportFile);
+				filter.SetProperty("reportFile", false, reportFile);
 			}
 			else
 			{
-				filter.SetProperty("reportFile", false, _Data.ReportFile);
+				filter.SetProperty("reportFile", false, wizData.ReportFile);
 			}
 			
 			// Save the sorting fields
@@ -311,7 +311,7 @@ namespace Reporter.CustomReports
 			}
 		}
 
-		public void SaveScheduleData(WizardData _Data)
+		public void SaveScheduleData(WizardData wizData)
 		{
 		}
 
@@ -471,18 +471,18 @@ namespace Reporter.CustomReports
 			
 
 			// Sorting direction
-			string _Direction = "";
+			string direction = "";
 			if(filter != null)
 			{
-				_Direction = filter.GetProperty("sortDirection", true);
+				direction = filter.GetProperty("sortDirection", true);
 			}
 			else
 			{
-				_Direction = _Data.ScheduleSettings.GetProperty("sortDirection");
+				direction = _Data.ScheduleSettings.GetProperty("sortDirection");
 			}
 
 			// Any value other than exactly "descending", including empty, selects Ascending.
-			if(_Direction == "descending")
+			if(direction == "descending")
 				cbSortDirection.SelectedIndex = 1;
 			else
 				cbSortDirection.SelectedIndex = 0;

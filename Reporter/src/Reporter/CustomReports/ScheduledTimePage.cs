@@ -715,36 +715,36 @@ namespace Reporter.CustomReports
 		/// <summary>
 		/// This page writes nothing to the filter. Its settings are saved through SaveScheduleData.
 		/// </summary>
-		public void SaveData(reporterCRMI.Filter filter, WizardData _Data)
+		public void SaveData(reporterCRMI.Filter filter, WizardData wizData)
 		{}
 		
-		public void SaveScheduleData(WizardData _Data)
+		public void SaveScheduleData(WizardData wizData)
 		{
 			try
 			{
-				_Data.ScheduleSettings.MoveToReport(_Data.ScheduleId);
+				wizData.ScheduleSettings.MoveToReport(wizData.ScheduleId);
 
-				_Data.ScheduleSettings.SetProperty("onetime", rbGenerateOnce.Checked ? "1" : "0");
-				_Data.ScheduleSettings.SetProperty("every", rbGenerateEvery.Checked ? "1" : "0");
+				wizData.ScheduleSettings.SetProperty("onetime", rbGenerateOnce.Checked ? "1" : "0");
+				wizData.ScheduleSettings.SetProperty("every", rbGenerateEvery.Checked ? "1" : "0");
 
 				CultureInfo cultInfo = new CultureInfo("en-US",false);
 
 				if(rbGenerateEvery.Checked)
 				{
-					_Data.ScheduleSettings.SetProperty("cuantum", edInterval.Text);
+					wizData.ScheduleSettings.SetProperty("cuantum", edInterval.Text);
 					// The unit is saved as an index, so reordering the combo items changes the
 					// meaning of schedules already saved.
-					_Data.ScheduleSettings.SetProperty("unit", cbIntervalUnit.SelectedIndex.ToString());
+					wizData.ScheduleSettings.SetProperty("unit", cbIntervalUnit.SelectedIndex.ToString());
 
 					DateTime time = new DateTime(dtStartDate.Value.Year, dtStartDate.Value.Month, dtStartDate.Value.Day, dtStartTime.Value.Hour, dtStartTime.Value.Minute, dtStartTime.Value.Second, 0);
 					// Stored as an OLE Automation day count with the time as a fraction, so 14:30
 					// on any day ends in .604166...
-					_Data.ScheduleSettings.SetProperty("date", time.ToOADate().ToString(cultInfo));
+					wizData.ScheduleSettings.SetProperty("date", time.ToOADate().ToString(cultInfo));
 				}
 				else
 				{
 					DateTime time = new DateTime(dtData.Value.Year, dtData.Value.Month, dtData.Value.Day, dtTime.Value.Hour, dtTime.Value.Minute, dtTime.Value.Second, 0);
-					_Data.ScheduleSettings.SetProperty("date", time.ToOADate().ToString(cultInfo));
+					wizData.ScheduleSettings.SetProperty("date", time.ToOADate().ToString(cultInfo));
 				}
 			}
 			catch(Exception e)
@@ -764,7 +764,6 @@ namespace Reporter.CustomReports
 
 			dtData.Enabled			= rbGenerateOnce.Checked;
 			dtTime.Enabled			= rbGenerateOnce.Checked;
-			lblDateTime.Enabled		= rbGenerateOnce.Checked;
 			lblDateTime.Enabled		= rbGenerateOnce.Checked;
 
 			edInterval.Enabled		= rbGenerateEvery.Checked;
